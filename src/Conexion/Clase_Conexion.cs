@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using MySql.Data.MySqlClient;
 
@@ -16,11 +17,11 @@ namespace webbox_api.Conexion
 
         public void conectar()
         {
-            conserver = "db-server.example";
-            conport = "3306";
-            condatabase = "webbox_prueba3";
-            conuser = "admin";
-            conpassword = "YOUR_DB_PASSWORD";
+            conserver = ConfigurationManager.AppSettings["conserver"];
+            conport = ConfigurationManager.AppSettings["conport"];
+            condatabase = ConfigurationManager.AppSettings["condatabase"];
+            conuser = ConfigurationManager.AppSettings["conuser"];
+            conpassword = ConfigurationManager.AppSettings["conpassword"];
 
 
             constring = "server=" + conserver + ";user id=" + conuser + ";password=" + conpassword + ";port=" + conport + ";database=" + condatabase + ";Allow User Variables=True;persistsecurityinfo=True;Convert Zero Datetime=True;SslMode = 0;";

@@ -31,7 +31,7 @@ namespace webbox_api.Controllers
 
             try
             {
-                var rows = await _conn.QueryAsync<Operarios>(sql, parameters: null, transaction: null, commandTimeout: null, commandType: null);
+                var rows = await _conn.QueryAsync<Operarios>(sql, param: null, transaction: null, commandTimeout: null, commandType: null);
                 return Ok(rows.ToList());
             }
             catch(Exception ex)

@@ -1,6 +1,5 @@
 using Dapper;
 using MySql.Data.MySqlClient;
-using Swashbuckle.Swagger.Annotations;
 using System;
 using System.Globalization;
 using System.Linq;

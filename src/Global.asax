@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="webbox_api.WebApiApplication" Language="C#" %>
