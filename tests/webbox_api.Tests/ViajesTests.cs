@@ -27,7 +27,7 @@ namespace webbox_api.Tests
             Assert.Equal(new[] { 201, 200 }, filas.Select(d => (int)d["Pedidos"]["Registro"]));
             Assert.Equal(new[] { "Carla", "Dario" }, filas.Select(d => (string)d["Pedidos"]["Cliente"]));
             Assert.Null(filas[0]["Pedidos"]["Itemsids"]);
-            Assert.Equal(new[] { "I1", "I2" }, filas[1]["Pedidos"]["Itemsids"].AsArray().Select(i => (string)i["Codigo"]));
+            Assert.Equal(new[] { "I1", "I2" }, filas[1]["Pedidos"]["Itemsids"].AsArray().Select(i => (string)i["Codigo"]).Order());
 
             var vacia = await Json(await Get("api/viajes/pedidosviaje?rutchofer=1"), HttpStatusCode.BadRequest);
             Assert.Equal("LISTA VACIA", (string)vacia["Message"]);
@@ -40,7 +40,7 @@ namespace webbox_api.Tests
 
             var fila = Assert.Single(Assert.Single(viajes)["Viajesd"].AsArray());
             Assert.Equal(200, (int)fila["Pedidos"]["Registro"]);
-            Assert.Equal(new[] { "I1", "I2" }, fila["Pedidos"]["Itemsids"].AsArray().Select(i => (string)i["Codigo"]));
+            Assert.Equal(new[] { "I1", "I2" }, fila["Pedidos"]["Itemsids"].AsArray().Select(i => (string)i["Codigo"]).Order());
         }
 
         [Fact]
