@@ -7,7 +7,7 @@ root=$(cd "$(dirname "$0")" && pwd)
 run=$root/.run
 mkdir -p "$run/tmp"
 
-packages="mono-complete mono-fastcgi-server4 nginx-light mariadb-server libmono-microsoft-web-infrastructure1.0-cil"
+packages="openssl mono-complete mono-fastcgi-server4 nginx-light mariadb-server libmono-microsoft-web-infrastructure1.0-cil"
 if ! dpkg -s $packages >/dev/null 2>&1; then
   apt-get update -q
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q $packages
@@ -23,12 +23,16 @@ sql() { mariadb --no-defaults --socket="$run/db.sock" -uroot "$@"; }
 if [ ! -d "$run/db" ]; then
   mariadb-install-db --no-defaults --datadir="$run/db" --user=root --auth-root-authentication-method=normal >"$run/db-install.log"
 fi
+# The application connects with SslMode = Required: the server gets a self-signed certificate.
+[ -f "$run/db-cert.pem" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost \
+  -keyout "$run/db-key.pem" -out "$run/db-cert.pem" 2>/dev/null
 if ! sql -e "SELECT 1" >/dev/null 2>&1; then
-  setsid mariadbd --no-defaults --datadir="$run/db" --socket="$run/db.sock" --port="$port" --bind-address=127.0.0.1 --user=root >"$run/db.log" 2>&1 </dev/null &
+  setsid mariadbd --no-defaults --datadir="$run/db" --socket="$run/db.sock" --port="$port" --bind-address=127.0.0.1 --user=root \
+    --ssl-cert="$run/db-cert.pem" --ssl-key="$run/db-key.pem" >"$run/db.log" 2>&1 </dev/null &
   for i in $(seq 60); do sql -e "SELECT 1" >/dev/null 2>&1 && break; sleep 1; done
 fi
 if ! sql -e "USE \`$database\`" 2>/dev/null; then
-  sql -e "CREATE DATABASE \`$database\`; CREATE USER IF NOT EXISTS '$user'@'localhost' IDENTIFIED BY '$password'; GRANT ALL ON \`$database\`.* TO '$user'@'localhost';"
+  sql -e "CREATE DATABASE \`$database\`; CREATE USER IF NOT EXISTS '$user'@'localhost' IDENTIFIED BY '$password' REQUIRE SSL; GRANT ALL ON \`$database\`.* TO '$user'@'localhost';"
   sql "$database" <"$root/db/schema.sql"
 fi
 

@@ -24,7 +24,7 @@ namespace webbox_api.Conexion
             conpassword = ConfigurationManager.AppSettings["conpassword"];
 
 
-            constring = "server=" + conserver + ";user id=" + conuser + ";password=" + conpassword + ";port=" + conport + ";database=" + condatabase + ";Allow User Variables=True;persistsecurityinfo=True;Convert Zero Datetime=True;SslMode = 0;";
+            constring = "server=" + conserver + ";user id=" + conuser + ";password=" + conpassword + ";port=" + conport + ";database=" + condatabase + ";Allow User Variables=True;persistsecurityinfo=True;Convert Zero Datetime=True;SslMode = Required;";
             con = constring;
         }
         public void cerrar()

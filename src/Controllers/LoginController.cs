@@ -56,7 +56,7 @@ namespace webbox_api.Controllers
                 {
                     var sql_insert = "INSERT INTO sesiones SET fechainicio =@finicio, horainicio =@hinicio, operariocodigo =@ureferencia";
                     var parametros = new DynamicParameters();
-                    parametros.Add("@finicio", DateTime.Parse(fecha).Date);
+                    parametros.Add("@finicio", DateTime.ParseExact(fecha, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
                     parametros.Add("@hinicio", time2);
                     parametros.Add("@ureferencia", idoperario);
                     var filas = await _conn.ExecuteAsync(sql_insert, parametros, transaction: null, commandTimeout: null, commandType: null);
@@ -75,8 +75,8 @@ namespace webbox_api.Controllers
                     var sql = "UPDATE sesiones SET fechatermino =@ftermino, horatermino =@htermino WHERE codigo =@idsesion";
 
                     var parametros = new DynamicParameters();
-                    parametros.Add("@ftermino", DateTime.Parse(fecha).Date);
-                    parametros.Add("@htermino", DateTime.Parse(fecha).TimeOfDay);
+                    parametros.Add("@ftermino", DateTime.ParseExact(fecha, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
+                    parametros.Add("@htermino", DateTime.ParseExact(fecha, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     parametros.Add("@idsesion", idsesion);
 
                     var datosupdate = await _conn.ExecuteAsync(sql, parametros, transaction: null, commandTimeout: null, commandType: null);
@@ -86,7 +86,7 @@ namespace webbox_api.Controllers
             }
             catch (Exception ex)
             {
-                return Ok("ERROR: " + ex.Message);
+                return BadRequest("ERROR: " + ex.Message);
             }
             
         }

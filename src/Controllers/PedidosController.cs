@@ -62,7 +62,7 @@ namespace webbox_api.Controllers
 
                 var obj = new DynamicParameters();
                 obj.Add("@registro", pedidos.Registro);
-                obj.Add("@fechaentr", DateTime.Parse(day).Date);
+                obj.Add("@fechaentr", DateTime.ParseExact(day, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
                 obj.Add("@horaentr", time);
                 obj.Add("@obs", pedidos.Obsdespacho);
 
@@ -167,8 +167,8 @@ namespace webbox_api.Controllers
                     var obj = new DynamicParameters();
                     obj.Add("@idoperario", idoperario);
                     obj.Add("@idpedido", idpedido);
-                    obj.Add("@fechainicio", DateTime.Parse(date).Date);
-                    obj.Add("@horainicio", DateTime.Parse(date).TimeOfDay);
+                    obj.Add("@fechainicio", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
+                    obj.Add("@horainicio", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     obj.Add("@idsesion", idsesionoperario);
 
                     var xresult = await _conn.ExecuteAsync(query, obj);
@@ -178,7 +178,7 @@ namespace webbox_api.Controllers
                     obj2.Add("@ureferencia", idoperario);
                     var idsesionempaquet = await _conn.QuerySingleOrDefaultAsync<int>(sesionempaque, obj2);
 
-                    return Ok(new Sesiones { CodigoSesionEmpaque = idsesionempaquet, FechaInicio = DateTime.Parse(date).Date.ToString("d"), HoraInicio = time});
+                    return Ok(new Sesiones { CodigoSesionEmpaque = idsesionempaquet, FechaInicio = DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date.ToString("d"), HoraInicio = time});
                 }
                 else if (status == 1)
                 {
@@ -188,8 +188,8 @@ namespace webbox_api.Controllers
                     var obj = new DynamicParameters();
                     obj.Add("@idoperario", idoperario);
                     obj.Add("@idsesionempaque", idsesionempaque);
-                    obj.Add("@fechatermino", DateTime.Parse(date).Date);
-                    obj.Add("@horatermino", DateTime.Parse(date).TimeOfDay);
+                    obj.Add("@fechatermino", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
+                    obj.Add("@horatermino", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     obj.Add("@tiempoempaque", tiempoempaque);
 
                     var xresult = await _conn.ExecuteAsync(query, obj);

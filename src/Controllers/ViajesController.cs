@@ -32,22 +32,22 @@ namespace webbox_api.Controllers
                 DynamicParameters parameters = new DynamicParameters();
                 
                 var fechaactual = DateTime.Now.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
-                string sql_update = "UPDATE viajes SET estado =@estado, ";
+                string sql_update = "UPDATE viajes SET estado =@estado";
 
                 if (estado == 5)
                 {
-                    sql_update = sql_update + "fechainicio =@fechainicio, horainicio =@horainicio WHERE nroviaje =@numviaje";
+                    sql_update = sql_update + ", fechainicio =@fechainicio, horainicio =@horainicio";
                 }
 
-                parameters.Add("@fechainicio", DateTime.Parse(fechaactual).Date);
-                parameters.Add("@horainicio", DateTime.Parse(fechaactual).TimeOfDay);
+                parameters.Add("@fechainicio", DateTime.ParseExact(fechaactual, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
+                parameters.Add("@horainicio", DateTime.ParseExact(fechaactual, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
 
                 if (estado == 9)
                 {
-                    sql_update = sql_update + "fechafin =@fechafin, horafin =@horafin WHERE nroviaje =@numviaje";
+                    sql_update = sql_update + ", fechafin =@fechafin, horafin =@horafin";
 
-                    parameters.Add("@fechafin", DateTime.Parse(fechaactual).Date);
-                    parameters.Add("@horafin", DateTime.Parse(fechaactual).TimeOfDay);
+                    parameters.Add("@fechafin", DateTime.ParseExact(fechaactual, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
+                    parameters.Add("@horafin", DateTime.ParseExact(fechaactual, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
 
                     string sql_update_viaje = "UPDATE viajes SET prioridad =@prioridad WHERE nroviaje =@nroviaje";
 
@@ -60,6 +60,7 @@ namespace webbox_api.Controllers
                     var filas_modificadas = await _conn.ExecuteAsync(sql_update_viaje, dynamic_junio, transaction: null, commandTimeout: null, commandType: null);
                 }
 
+                sql_update = sql_update + " WHERE nroviaje =@numviaje";
                 parameters.Add("@estado", estado);
                 parameters.Add("@numviaje", numviaje);
 
@@ -69,7 +70,7 @@ namespace webbox_api.Controllers
             }
             catch (Exception ex)
             {
-                return Ok("Error: " + ex.Message);
+                return BadRequest("Error: " + ex.Message);
             }
         }
 
@@ -237,7 +238,7 @@ namespace webbox_api.Controllers
             }
             catch (Exception ex)
             {
-                return Ok("Error: " + ex.Message);
+                return BadRequest("Error: " + ex.Message);
             }
         }
 
@@ -261,7 +262,7 @@ namespace webbox_api.Controllers
             }
             catch (Exception ex)
             {
-                return Ok("Error: " + ex.Message);
+                return BadRequest("Error: " + ex.Message);
             }
         }
     }

@@ -15,7 +15,7 @@ namespace webbox_api.Tests
     public static class Api
     {
         // The database that src/Web.config points the program at.
-        private const string ConnectionString = "server=127.0.0.1;port=3306;database=webbox;user id=webbox;password=webbox;SslMode=none";
+        private const string ConnectionString = "server=127.0.0.1;port=3306;database=webbox;user id=webbox;password=webbox;SslMode=Required";
 
         private static readonly HttpClient Client = new HttpClient { BaseAddress = new Uri("http://127.0.0.1:8080/") };
 

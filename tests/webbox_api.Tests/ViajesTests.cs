@@ -9,6 +9,12 @@ namespace webbox_api.Tests
         [Fact]
         public async Task EstadoViaje_StartsThenEndsTheTrip()
         {
+            await Json(await Send(HttpMethod.Put, "api/viajes/estadoviaje?numviaje=302&estado=2&rutchofer=78"));
+            Assert.Equal(2, Db<int>("SELECT estado FROM viajes WHERE nroviaje = 302"));
+
+            var fuera = await Json(await Send(HttpMethod.Put, "api/viajes/estadoviaje?numviaje=302&estado=70000&rutchofer=78"), HttpStatusCode.BadRequest);
+            Assert.StartsWith("Error: ", (string)fuera["Message"]);
+
             await Json(await Send(HttpMethod.Put, "api/viajes/estadoviaje?numviaje=302&estado=5&rutchofer=78"));
             Assert.Equal(DateTime.Today, Db<DateTime>("SELECT fechainicio FROM viajes WHERE nroviaje = 302 AND estado = 5 AND horainicio IS NOT NULL AND fechafin IS NULL"));
 
