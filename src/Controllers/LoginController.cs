@@ -31,7 +31,7 @@ namespace webbox_api.Controllers
 
             try
             {
-                var rows = await _conn.QueryAsync<Operarios>(sql, param: null, transaction: null, commandTimeout: null, commandType: null);
+                var rows = await _conn.QueryAsync<Operarios>(sql);
                 return Ok(rows.ToList());
             }
             catch(Exception ex)
@@ -48,7 +48,7 @@ namespace webbox_api.Controllers
         {
             var fecha = DateTime.Now.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
             string time = DateTime.Now.ToString("hh:mm tt", CultureInfo.InvariantCulture);
-            var time2 = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
+            var horainicio = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
 
             try
             {
@@ -57,16 +57,15 @@ namespace webbox_api.Controllers
                     var sql_insert = "INSERT INTO sesiones SET fechainicio =@finicio, horainicio =@hinicio, operariocodigo =@ureferencia";
                     var parametros = new DynamicParameters();
                     parametros.Add("@finicio", DateTime.ParseExact(fecha, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date);
-                    parametros.Add("@hinicio", time2);
+                    parametros.Add("@hinicio", horainicio);
                     parametros.Add("@ureferencia", idoperario);
-                    var filas = await _conn.ExecuteAsync(sql_insert, parametros, transaction: null, commandTimeout: null, commandType: null);
+                    await _conn.ExecuteAsync(sql_insert, parametros);
 
                     var sql_lastid = "SELECT codigo FROM sesiones WHERE operariocodigo =@ureferencia ORDER BY codigo DESC LIMIT 1";
                     var parametrosid = new DynamicParameters();
                     parametrosid.Add("@ureferencia", idoperario);
 
-                    var datoid = await _conn.QuerySingleOrDefaultAsync<int>(sql_lastid, parametrosid, transaction: null, commandTimeout: null, commandType: null);
-                    int idlogsesion = datoid;
+                    var idlogsesion = await _conn.QuerySingleOrDefaultAsync<int>(sql_lastid, parametrosid);
 
                     return Ok(new Login { IdSesion = idlogsesion, HoraInicio =time});
                 }
@@ -79,7 +78,7 @@ namespace webbox_api.Controllers
                     parametros.Add("@htermino", DateTime.ParseExact(fecha, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     parametros.Add("@idsesion", idsesion);
 
-                    var datosupdate = await _conn.ExecuteAsync(sql, parametros, transaction: null, commandTimeout: null, commandType: null);
+                    await _conn.ExecuteAsync(sql, parametros);
 
                     return Ok(new Login { IdSesion = idsesion});
                 }
@@ -102,16 +101,16 @@ namespace webbox_api.Controllers
 
             try
             {
-                var logonx = await _conn.QueryFirstAsync<Usuarios>(sql, parameters, transaction: null, commandTimeout: null, commandType: null);
+                var usuario = await _conn.QueryFirstAsync<Usuarios>(sql, parameters);
 
                 return Ok(new Login
                 {
-                    Rut = logonx.Rut,
-                    Dv = logonx.Dv,
-                    Nombre = logonx.Nombre,
-                    Vendedor = logonx.Vendedor,
-                    UsuariosReferencia = logonx.Referencia,
-                    Chofer = logonx.Chofer
+                    Rut = usuario.Rut,
+                    Dv = usuario.Dv,
+                    Nombre = usuario.Nombre,
+                    Vendedor = usuario.Vendedor,
+                    UsuariosReferencia = usuario.Referencia,
+                    Chofer = usuario.Chofer
                 }); //RETORNA SI EL INICIO DE SESION FUE CORRECTO
             }
             catch (Exception ex)
