@@ -51,20 +51,20 @@ namespace webbox_api.Controllers
 
                     string sql_update_viaje = "UPDATE viajes SET prioridad =@prioridad WHERE nroviaje =@nroviaje";
 
-                    var dynamic_junio = new
+                    var parametros_viaje = new
                     {
                         nroviaje = numviaje,
                         prioridad = 0
                     };
 
-                    var filas_modificadas = await _conn.ExecuteAsync(sql_update_viaje, dynamic_junio, transaction: null, commandTimeout: null, commandType: null);
+                    await _conn.ExecuteAsync(sql_update_viaje, parametros_viaje);
                 }
 
                 sql_update = sql_update + " WHERE nroviaje =@numviaje";
                 parameters.Add("@estado", estado);
                 parameters.Add("@numviaje", numviaje);
 
-                var filas_modificadas2 = await _conn.ExecuteAsync(sql_update, parameters, transaction: null, commandTimeout: null, commandType: null);
+                await _conn.ExecuteAsync(sql_update, parameters);
 
                 return Ok(new Viajes { Nroviaje = 1 });
             }
@@ -89,43 +89,43 @@ namespace webbox_api.Controllers
 
             try
             {
-                var lookupMap = new Dictionary<int, Viajes>();
-                var lookupMap2 = new Dictionary<int, Viajesd>();
-                var lookupMap3 = new Dictionary<int, Pedidos>();
+                var lookupViajes = new Dictionary<int, Viajes>();
+                var lookupViajesd = new Dictionary<int, Viajesd>();
+                var lookupPedidos = new Dictionary<int, Pedidos>();
 
                 IEnumerable<Viajes> consulta = await _conn.QueryAsync<Viajes, Viajesd, Pedidos, Itemsid, Viajes>(sql, (viajes, viajesd, pedidos, itemsid) =>
                {
-                   if (!lookupMap.TryGetValue(viajes.Nroviaje, out var rowEvent))
+                   if (!lookupViajes.TryGetValue(viajes.Nroviaje, out var viaje))
                    {
-                       rowEvent = viajes;
-                       lookupMap.Add(rowEvent.Nroviaje, rowEvent);
+                       viaje = viajes;
+                       lookupViajes.Add(viaje.Nroviaje, viaje);
                    }
 
                    if (viajesd != null)
                    {
-                       if (!lookupMap2.TryGetValue(viajesd.Pedido, out var rowSnap))
+                       if (!lookupViajesd.TryGetValue(viajesd.Pedido, out var detalle))
                        {
-                           rowSnap = viajesd;
-                           if (rowEvent.Viajesd == null) rowEvent.Viajesd = new List<Viajesd>();
-                           lookupMap2.Add(rowSnap.Pedido, rowSnap);
+                           detalle = viajesd;
+                           if (viaje.Viajesd == null) viaje.Viajesd = new List<Viajesd>();
+                           lookupViajesd.Add(detalle.Pedido, detalle);
                        }
 
-                       if (!lookupMap3.TryGetValue(pedidos.Registro, out var rowSnap2))
+                       if (!lookupPedidos.TryGetValue(pedidos.Registro, out var pedido))
                        {
-                           rowSnap2 = pedidos;
+                           pedido = pedidos;
 
-                           if(itemsid != null) rowSnap2.Itemsids = new List<Itemsid>();
+                           if(itemsid != null) pedido.Itemsids = new List<Itemsid>();
 
-                           rowEvent.Viajesd.Add(viajesd);
-                           lookupMap3.Add(rowSnap2.Registro, rowSnap2);
+                           viaje.Viajesd.Add(viajesd);
+                           lookupPedidos.Add(pedido.Registro, pedido);
                        }
 
-                       if (itemsid != null) rowSnap2.Itemsids.Add(itemsid);
+                       if (itemsid != null) pedido.Itemsids.Add(itemsid);
 
-                       rowSnap.Pedidos = rowSnap2;
+                       detalle.Pedidos = pedido;
                    }
 
-                   return rowEvent;
+                   return viaje;
                }, parameters, splitOn: "nroviaje, registro, codigo");
 
                 if (consulta.ToList().Count == 0)
@@ -133,7 +133,7 @@ namespace webbox_api.Controllers
                     return BadRequest("LISTA VACIA");
                 }
 
-                return Ok(lookupMap.Values.ToList());
+                return Ok(lookupViajes.Values.ToList());
             }
             catch (Exception ex)
             {
@@ -148,9 +148,9 @@ namespace webbox_api.Controllers
             var parameters = new DynamicParameters();
             parameters.Add("@patente", patente);
 
-            var lookupMap = new Dictionary<int, Viajes>();
-            var lookupMap2 = new Dictionary<int, Viajesd>();
-            var lookupMap3 = new Dictionary<int, Pedidos>();
+            var lookupViajes = new Dictionary<int, Viajes>();
+            var lookupViajesd = new Dictionary<int, Viajesd>();
+            var lookupPedidos = new Dictionary<int, Pedidos>();
 
             string sql = "SELECT v.*, d.*, p.*, i.* FROM viajes v ";
             sql = sql + "LEFT JOIN viajesd d ON v.nroviaje = d.nroviaje ";
@@ -162,35 +162,35 @@ namespace webbox_api.Controllers
             {
                 IEnumerable<Viajes> consulta = await _conn.QueryAsync<Viajes, Viajesd, Pedidos, Itemsid, Viajes>(sql, (viajes, viajesd, pedidos, itemsid) =>
                 {
-                    if (!lookupMap.TryGetValue(viajes.Nroviaje, out var rowEvent))
+                    if (!lookupViajes.TryGetValue(viajes.Nroviaje, out var viaje))
                     {
-                        rowEvent = viajes;
-                        lookupMap.Add(rowEvent.Nroviaje, rowEvent);
+                        viaje = viajes;
+                        lookupViajes.Add(viaje.Nroviaje, viaje);
                     }
 
                     if (itemsid != null && viajesd != null)
                     {
-                        if (!lookupMap2.TryGetValue(viajesd.Pedido, out var rowSnap))
+                        if (!lookupViajesd.TryGetValue(viajesd.Pedido, out var detalle))
                         {
-                            rowSnap = viajesd;
-                            if (rowEvent.Viajesd == null) rowEvent.Viajesd = new List<Viajesd>();
-                            lookupMap2.Add(rowSnap.Pedido, rowSnap);
+                            detalle = viajesd;
+                            if (viaje.Viajesd == null) viaje.Viajesd = new List<Viajesd>();
+                            lookupViajesd.Add(detalle.Pedido, detalle);
                         }
 
-                        if (!lookupMap3.TryGetValue(pedidos.Registro, out var rowSnap2))
+                        if (!lookupPedidos.TryGetValue(pedidos.Registro, out var pedido))
                         {
-                            rowSnap2 = pedidos;
+                            pedido = pedidos;
 
-                            if (itemsid != null) rowSnap2.Itemsids = new List<Itemsid>();
+                            if (itemsid != null) pedido.Itemsids = new List<Itemsid>();
 
-                            rowEvent.Viajesd.Add(viajesd);
-                            lookupMap3.Add(rowSnap2.Registro, rowSnap2);
+                            viaje.Viajesd.Add(viajesd);
+                            lookupPedidos.Add(pedido.Registro, pedido);
                         }
 
-                        if (itemsid != null) rowSnap2.Itemsids.Add(itemsid);
-                        rowSnap.Pedidos = rowSnap2;
+                        if (itemsid != null) pedido.Itemsids.Add(itemsid);
+                        detalle.Pedidos = pedido;
                     }
-                    return rowEvent;
+                    return viaje;
                 }, parameters, splitOn: "nroviaje, registro, codigo");
 
                 if (consulta.ToList().Count == 0)
@@ -198,7 +198,7 @@ namespace webbox_api.Controllers
                     return BadRequest("LISTA VACIA");
                 }
 
-                return Ok(lookupMap.Values.ToList());
+                return Ok(lookupViajes.Values.ToList());
             }
             catch (Exception ex)
             {
@@ -217,7 +217,7 @@ namespace webbox_api.Controllers
 
                 string sql = "SELECT * FROM viajesd WHERE nroviaje =@numviaje ";
 
-                var consulta = await _conn.QueryAsync<Viajesd>(sql, parameters, transaction: null, commandTimeout: null, commandType: null);
+                var consulta = await _conn.QueryAsync<Viajesd>(sql, parameters);
                 var totalitems = consulta.Count();
                 int totalitemscargados = 0;
 
@@ -252,7 +252,7 @@ namespace webbox_api.Controllers
                 parameters.Add("@numpedido", numpedido);
 
                 string sql_update = "UPDATE viajesd SET traspasochofer =1 WHERE pedido =@numpedido";
-                var filas_modificadas = await _conn.ExecuteAsync(sql_update, parameters, transaction: null, commandTimeout: null, commandType: null);
+                var filas_modificadas = await _conn.ExecuteAsync(sql_update, parameters);
 
                 if(filas_modificadas > 0)
                 {
