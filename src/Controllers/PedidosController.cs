@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Http;
-using System.Web.Http.Description;
 using webbox_api.Models;
 
 namespace webbox_api.Controllers
@@ -37,7 +36,7 @@ namespace webbox_api.Controllers
                 obj.Add("@tipoitem", itemsid.Tipoitem);
                 obj.Add("@codigo", itemsid.Codigo);
 
-                var result = await _conn.ExecuteAsync(query, obj);
+                await _conn.ExecuteAsync(query, obj);
 
                 return Ok(new Itemsid { Pedidosregistro = 1 });
             }
@@ -66,7 +65,7 @@ namespace webbox_api.Controllers
                 obj.Add("@horaentr", time);
                 obj.Add("@obs", pedidos.Obsdespacho);
 
-                var result = await _conn.ExecuteAsync(query, obj);
+                await _conn.ExecuteAsync(query, obj);
 
                 return Ok(new Pedidos { Registro = 1 });
             }
@@ -92,7 +91,7 @@ namespace webbox_api.Controllers
                 obj.Add("@fotoarch", fd.Foto);
                 obj.Add("@recibidopor", fd.Recibidopor);
 
-                var result = await _conn.ExecuteAsync(query, obj);
+                await _conn.ExecuteAsync(query, obj);
 
                 return Ok(new Pedidos { Registro = 1 });
             }
@@ -107,7 +106,7 @@ namespace webbox_api.Controllers
 
         [Route("cuentacomanda")]
         [HttpGet]
-        public async Task<IHttpActionResult> UpdateCuentaComanda(int registro, Int16 cantcomanda)
+        public async Task<IHttpActionResult> UpdateCuentaComanda(int registro, short cantcomanda)
         {
             try
             {
@@ -117,7 +116,7 @@ namespace webbox_api.Controllers
                 obj.Add("@registro", registro);
                 obj.Add("@cantcomanda", cantcomanda);
 
-                var result = await _conn.ExecuteAsync(query, obj);
+                await _conn.ExecuteAsync(query, obj);
 
                 return Ok(new Pedidos { Cantcomanda = cantcomanda});
             }
@@ -151,13 +150,12 @@ namespace webbox_api.Controllers
 
         [Route("sesionempaque")]
         [HttpGet]
-        public async Task<IHttpActionResult> GetSesionEmpaque(int idoperario, int idpedido, Int32 status, int idsesionoperario, int idsesionempaque, string tiempoempaque)
+        public async Task<IHttpActionResult> GetSesionEmpaque(int idoperario, int idpedido, int status, int idsesionoperario, int idsesionempaque, string tiempoempaque)
         {
             try
             {
                 var date = DateTime.Now.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
                 var time = DateTime.Now.ToString("hh:mm tt", CultureInfo.InvariantCulture);
-                var tiempoinic = DateTime.Now.ToString("HH:mm", CultureInfo.InvariantCulture);
 
                 if (status == 0)
                 {
@@ -171,14 +169,14 @@ namespace webbox_api.Controllers
                     obj.Add("@horainicio", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     obj.Add("@idsesion", idsesionoperario);
 
-                    var xresult = await _conn.ExecuteAsync(query, obj);
+                    await _conn.ExecuteAsync(query, obj);
 
                     string sesionempaque = "SELECT codigo FROM sesionempaque WHERE operariocodigo =@ureferencia ORDER BY codigo DESC LIMIT 1";
-                    var obj2 = new DynamicParameters();
-                    obj2.Add("@ureferencia", idoperario);
-                    var idsesionempaquet = await _conn.QuerySingleOrDefaultAsync<int>(sesionempaque, obj2);
+                    var objcodigo = new DynamicParameters();
+                    objcodigo.Add("@ureferencia", idoperario);
+                    var codigosesionempaque = await _conn.QuerySingleOrDefaultAsync<int>(sesionempaque, objcodigo);
 
-                    return Ok(new Sesiones { CodigoSesionEmpaque = idsesionempaquet, FechaInicio = DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date.ToString("d"), HoraInicio = time});
+                    return Ok(new Sesiones { CodigoSesionEmpaque = codigosesionempaque, FechaInicio = DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).Date.ToString("d"), HoraInicio = time});
                 }
                 else if (status == 1)
                 {
@@ -192,7 +190,7 @@ namespace webbox_api.Controllers
                     obj.Add("@horatermino", DateTime.ParseExact(date, "dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture).TimeOfDay);
                     obj.Add("@tiempoempaque", tiempoempaque);
 
-                    var xresult = await _conn.ExecuteAsync(query, obj);
+                    await _conn.ExecuteAsync(query, obj);
 
                     return Ok(new Sesiones { CodigoSesionEmpaque = idsesionempaque });
                 }
@@ -203,7 +201,7 @@ namespace webbox_api.Controllers
                     var obj = new DynamicParameters();
                     obj.Add("@idsesionempaque", idsesionempaque);
 
-                    var xresult = await _conn.ExecuteAsync(query, obj);
+                    await _conn.ExecuteAsync(query, obj);
 
                     return Ok(new Sesiones { CodigoSesionEmpaque = idsesionempaque });
                 }
@@ -238,9 +236,9 @@ namespace webbox_api.Controllers
                     query += "total =@montototal, estado =@estado WHERE registro =@registro AND operario =@idoperario";
             try
             {
-                var result = await _conn.ExecuteAsync(query, obj); 
+                await _conn.ExecuteAsync(query, obj); 
 
-                return Ok(new Pedidos { Registro = 1, Fechaelab = date.ToString()});
+                return Ok(new Pedidos { Registro = 1, Fechaelab = date});
             }
             catch (Exception err)
             {
@@ -271,7 +269,7 @@ namespace webbox_api.Controllers
                     query += "cabeza =@cabeza, esquelon =@esquelon, anulado =@anular WHERE registro =@registro AND codigo =@codigo";
             try
             {
-                var result = await _conn.ExecuteAsync(query, obj);
+                await _conn.ExecuteAsync(query, obj);
       
                 return Ok("OK");
             }
@@ -321,7 +319,7 @@ namespace webbox_api.Controllers
 
         [Route("pendientes")]
         [HttpGet]
-        public async Task<IHttpActionResult> GetPedidosPendientes(int idoperario, Int32 empaqrestaurant)
+        public async Task<IHttpActionResult> GetPedidosPendientes(int idoperario, int empaqrestaurant)
         {
             var obj = new DynamicParameters();
             obj.Add("@idoperario", idoperario);
